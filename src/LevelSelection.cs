@@ -58,9 +58,9 @@ public class LevelSelection : MonoBehaviour {
 
 
 
-		// LevelOpen is clamped back to 5 when it reaches 6, keeping levelOpen within the levels
-		// array used in Update.
-		if( PlayerPrefs.GetInt("LevelOpen") == 6)
+		// Each finished career level adds one, replays included, so LevelOpen is clamped back to 5
+		// from 6 up, keeping levelOpen within the levels array used in Update.
+		if( PlayerPrefs.GetInt("LevelOpen") >= 6)
 
 			PlayerPrefs.SetInt("LevelOpen", 5);
 

@@ -103,6 +103,13 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void LevelSelectionOpensAllFiveLevelsWhenLevelOpenPassesSix() {
+		PlayerPrefs.SetInt("LevelOpen", 7);
+		Assert.Contains("scene 8 Level5", Begin(3, "click Level5"));
+		Assert.Equal(5, PlayerPrefs.GetInt("LevelOpen"));
+	}
+
+	[Fact]
 	public void GarDrivesTheCarUpToThirtyAndBreakStopsIt() {
 		Begin(4, "click Break");
 		Assert.Equal("gar", Find("gar").GetComponent<SpriteRenderer>().sprite.name);
