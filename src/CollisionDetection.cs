@@ -175,7 +175,8 @@ public class CollisionDetection : MonoBehaviour {
 
 
 
-		// Reaching the trigger named "stop" counts as a completed task and unlocks one more level.
+		// Reaching the trigger named "stop" counts as a completed task; finishing the last open level
+		// unlocks the next one.
 		if(stop.collider.name == "stop")
 
 		{
@@ -195,8 +196,8 @@ public class CollisionDetection : MonoBehaviour {
 			Dialog_TaskComplete.SetActive(true);
 
 			// Build index 9 is the scene ModeSelection opens for free drive, so finishing it
-			// unlocks nothing.
-			if(Application.loadedLevel != 9)
+			// unlocks nothing. Level n sits at build index n + 3; a replay unlocks nothing.
+			if(Application.loadedLevel != 9 && PlayerPrefs.GetInt("LevelOpen") == Application.loadedLevel - 3)
 
 				PlayerPrefs.SetInt("LevelOpen", PlayerPrefs.GetInt("LevelOpen") + 1);
 

@@ -61,6 +61,11 @@ public class MoveForward : MonoBehaviour {
 
 	private bool isBreak;
 
+	// What the car was doing when paused, so that resume carries on with it.
+	private bool wasStart;
+
+	private bool wasBreak;
+
 	public GameObject Dialog_paused;
 
 
@@ -192,7 +197,13 @@ public class MoveForward : MonoBehaviour {
 
 					audio.volume = 0;
 
+					wasStart = isStart;
+
+					wasBreak = isBreak;
+
 					isStart = false;
+
+					isBreak = false;
 
 					MoPubAds.showBanner();
 
@@ -274,8 +285,9 @@ public class MoveForward : MonoBehaviour {
 
 				{
 
-					// Braking is ignored while the vehicle is stopped.
-					if(speed > 0f)
+					// Braking is ignored while the vehicle is stopped, even with speed left from a
+					// collision.
+					if(isStart && speed > 0f)
 
 					{
 
@@ -348,29 +360,28 @@ public class MoveForward : MonoBehaviour {
 			// Motion is along world z only, whatever the vehicle is facing.
 			transform.position = new Vector3(transform.position.x , transform.position.y , transform.position.z + Time.deltaTime * speed);
 
-			// Rotate adds its x and y arguments as Euler degrees, so the wheel also spins by the
-			// car's own position values every frame.
-			wheel1.transform.Rotate(transform.position.x, transform.position.y, ((speed * Time.deltaTime)));
+			// Each wheel spins about its z axis by the distance of this frame.
+			wheel1.transform.Rotate(0f, 0f, ((speed * Time.deltaTime)));
 
-			wheel2.transform.Rotate(transform.position.x, transform.position.y, ((speed * Time.deltaTime)));
-
-
-
-			wheel3.transform.Rotate(transform.position.x, transform.position.y, ((speed * Time.deltaTime)));
-
-			wheel4.transform.Rotate(transform.position.x, transform.position.y, ((speed * Time.deltaTime)));
+			wheel2.transform.Rotate(0f, 0f, ((speed * Time.deltaTime)));
 
 
 
-			wheel5.transform.Rotate(transform.position.x, transform.position.y, ((speed * Time.deltaTime)));
+			wheel3.transform.Rotate(0f, 0f, ((speed * Time.deltaTime)));
 
-			wheel6.transform.Rotate(transform.position.x, transform.position.y, ((speed * Time.deltaTime)));
+			wheel4.transform.Rotate(0f, 0f, ((speed * Time.deltaTime)));
 
 
 
-			wheel7.transform.Rotate(transform.position.x, transform.position.y, ((speed * Time.deltaTime)));
+			wheel5.transform.Rotate(0f, 0f, ((speed * Time.deltaTime)));
 
-			wheel8.transform.Rotate(transform.position.x, transform.position.y, ((speed * Time.deltaTime)));
+			wheel6.transform.Rotate(0f, 0f, ((speed * Time.deltaTime)));
+
+
+
+			wheel7.transform.Rotate(0f, 0f, ((speed * Time.deltaTime)));
+
+			wheel8.transform.Rotate(0f, 0f, ((speed * Time.deltaTime)));
 
 			// Speed rises 0.1 per frame, not per second, so how fast it reaches 30 depends on the
 			// frame rate; from 0 that takes 300 frames.
@@ -435,7 +446,9 @@ public class MoveForward : MonoBehaviour {
 
 					audio.volume = 1;
 
-					isStart = true;
+					isStart = wasStart;
+
+					isBreak = wasBreak;
 
 					MoPubAds.hideBanner();
 

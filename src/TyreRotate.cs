@@ -21,9 +21,8 @@ public class TyreRotate : MonoBehaviour {
 
 	void Update () {
 
-		// Like the wheels in MoveForward, the tyre's position values are passed as x and y
-		// rotation angles, not just the z spin.
-		transform.Rotate (transform.position.x, transform.position.y, 20 * Time.deltaTime);
+		// Like the wheels in MoveForward, the tyre spins about its z axis only.
+		transform.Rotate (0f, 0f, 20 * Time.deltaTime);
 
 	}
 

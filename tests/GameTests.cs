@@ -146,8 +146,10 @@ public class GameTests {
 
 	[Fact]
 	public void PauseStopsAndMutesTheCarAndItsDialogResumesRestartsOrLeaves() {
-		Begin(4, "click gar", "wait 0.5");
+		Begin(4, "click paused", "click Pause_Resume", "wait 0.5");
 		GameObject car = Find("car");
+		Assert.Equal(0f, car.transform.position.z);
+		Play("click gar", "wait 0.5");
 		Assert.Contains("MoPubAds.showBanner", Play("click paused"));
 		float z = car.transform.position.z;
 		Play("wait 0.5");
@@ -168,7 +170,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void ReachingStopCompletesTheTaskAndOpensALevelOnlyInCareer() {
+	public void ReachingStopCompletesTheTaskAndOpensTheNextLevelOnlyFromTheLastOpenCareerLevel() {
 		PlayerPrefs.SetInt("LevelOpen", 1);
 		Assert.Contains("Task Complete", Begin(4, "click gar", "wait 7"));
 		Assert.True(Find("Dialog_TaskComplete").activeSelf);
@@ -179,7 +181,7 @@ public class GameTests {
 		Play("click gar", "wait 7", "click TaskComplete_Main");
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.Contains("Task Complete", Begin(9, "click gar", "wait 7"));
-		Assert.Equal(4, PlayerPrefs.GetInt("LevelOpen"));
+		Assert.Equal(3, PlayerPrefs.GetInt("LevelOpen"));
 	}
 
 	[Fact]
@@ -196,7 +198,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void TheBarrierTurnsUntilItsRotationZFallsToMinus022ThenBackAndTheTyreTurns() {
+	public void TheBarrierTurnsUntilItsRotationZFallsToMinus022ThenBackAndTheTyreSpinsAboutZ() {
 		Begin(4);
 		Transform barrier = Find("polySurface1").transform, tyre = Find("tyre").transform;
 		float lowest = 0f;
@@ -208,6 +210,8 @@ public class GameTests {
 			lowest = Math.Min(lowest, barrier.rotation.z);
 		}
 		Assert.InRange(lowest, -0.221f, -0.22f);
+		Assert.Equal(0f, tyre.rotation.x);
+		Assert.Equal(0f, tyre.rotation.y);
 		float z = barrier.rotation.z;
 		Host.Frame();
 		Assert.True(barrier.rotation.z > z);
