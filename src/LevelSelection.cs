@@ -58,7 +58,7 @@ public class LevelSelection : MonoBehaviour {
 
 
 
-		// Each finished career level adds one, replays included, so LevelOpen is clamped back to 5
+		// Finishing the last of the five levels leaves LevelOpen at 6, so it is clamped back to 5
 		// from 6 up, keeping levelOpen within the levels array used in Update.
 		if( PlayerPrefs.GetInt("LevelOpen") >= 6)
 
