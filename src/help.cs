@@ -16,9 +16,9 @@ public class help : MonoBehaviour {
 
 	void Start () {
 
-		// The method name is passed as a string, so renaming redricet silently breaks the
+		// The method name is passed as a string, so renaming redirect silently breaks the
 		// redirect.
-		Invoke("redricet" , 5);
+		Invoke("redirect" , 5);
 
 	}
 
@@ -34,7 +34,7 @@ public class help : MonoBehaviour {
 
 
 
-	void redricet(){
+	void redirect(){
 
 		Application.LoadLevel(2);
 
