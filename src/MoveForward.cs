@@ -361,27 +361,27 @@ public class MoveForward : MonoBehaviour {
 			transform.position = new Vector3(transform.position.x , transform.position.y , transform.position.z + Time.deltaTime * speed);
 
 			// Each wheel spins about its z axis by the distance of this frame.
-			wheel1.transform.Rotate(0f, 0f, ((speed * Time.deltaTime)));
+			wheel1.transform.Rotate(0f, 0f, speed * Time.deltaTime);
 
-			wheel2.transform.Rotate(0f, 0f, ((speed * Time.deltaTime)));
-
-
-
-			wheel3.transform.Rotate(0f, 0f, ((speed * Time.deltaTime)));
-
-			wheel4.transform.Rotate(0f, 0f, ((speed * Time.deltaTime)));
+			wheel2.transform.Rotate(0f, 0f, speed * Time.deltaTime);
 
 
 
-			wheel5.transform.Rotate(0f, 0f, ((speed * Time.deltaTime)));
+			wheel3.transform.Rotate(0f, 0f, speed * Time.deltaTime);
 
-			wheel6.transform.Rotate(0f, 0f, ((speed * Time.deltaTime)));
+			wheel4.transform.Rotate(0f, 0f, speed * Time.deltaTime);
 
 
 
-			wheel7.transform.Rotate(0f, 0f, ((speed * Time.deltaTime)));
+			wheel5.transform.Rotate(0f, 0f, speed * Time.deltaTime);
 
-			wheel8.transform.Rotate(0f, 0f, ((speed * Time.deltaTime)));
+			wheel6.transform.Rotate(0f, 0f, speed * Time.deltaTime);
+
+
+
+			wheel7.transform.Rotate(0f, 0f, speed * Time.deltaTime);
+
+			wheel8.transform.Rotate(0f, 0f, speed * Time.deltaTime);
 
 			// Speed rises 0.1 per frame, not per second, so how fast it reaches 30 depends on the
 			// frame rate; from 0 that takes 300 frames.
