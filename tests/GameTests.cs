@@ -11,8 +11,6 @@ using Xunit;
 /// Each test starts a scene as the start builds it and plays it with taps, keys and frames.
 /// </summary>
 public class GameTests {
-	static StringWriter output;
-
 	public GameTests() {
 		Host.platform = RuntimePlatform.LinuxPlayer;
 		Host.width = 800;
@@ -23,16 +21,18 @@ public class GameTests {
 
 	/// <summary>Loads the scene, runs the commands and returns what was printed.</summary>
 	static string Begin(int scene, params string[] commands) {
-		Console.SetOut(output = new StringWriter());
+		StringWriter loaded = new StringWriter();
+		Console.SetOut(loaded);
 		Game.Begin(scene);
-		return output + Play(commands);
+		return loaded + Play(commands);
 	}
 
 	static string Play(params string[] commands) {
-		Console.SetOut(output = new StringWriter());
+		StringWriter played = new StringWriter();
+		Console.SetOut(played);
 		foreach (string command in commands)
 			Game.Run(command);
-		return output.ToString();
+		return played.ToString();
 	}
 
 	static GameObject Find(string name) {
